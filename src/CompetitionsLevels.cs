@@ -31,6 +31,7 @@ public class CompetitionsLevels: MonoBehaviour
 
     void Start()
     {
+        backButton.onClick.AddListener(ToMainScene);
         for (int i = 0; i < levelButtons.Length; i++)
         {
             // This variable must be declared within the scope of the loop so we can do this
@@ -60,6 +61,7 @@ public class CompetitionsLevels: MonoBehaviour
             if (PlayerPrefs.GetInt("competitionLevel_" + levelIndex, 0) == 1 ||  (allAvaliable))
             {
                     MenuManager.instance.loadingScreen.SetActive(true);
+                    PlayerData.instance.SaveData();
                     // LoadScene completes on the next frame, so the level and mode set below are
                     // in place before the game scene starts.
                     SceneManager.LoadScene("game");

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Fyber;
 using TapaSDK;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -256,6 +255,7 @@ public class GameManager : MonoBehaviour
         // steer values.
         rccCarController = playerCar.GetComponent<RCCCarControllerV2>();
         SetStats();
+        SetStereringType(playerData.steeringType);
         Init();
     }
 

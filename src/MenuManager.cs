@@ -77,6 +77,9 @@ public class MenuManager : MonoBehaviour {
         gold.text = PlayerData.Gold.ToString();
         PlayerData.instance.LoadData();
       
+        playButton.onClick.AddListener(() => SwitchMenu(Menus.MainMenu));
+        upgradeButton.onClick.AddListener(() => SwitchMenu(Menus.UpgradeMenu));
+        monsterShowButton.onClick.AddListener(() => SwitchMenu(Menus.MonsterShowMenu));
         shopButton.onClick.AddListener(() => SwitchMenu(Menus.ShopMenu));
         shopButton2.onClick.AddListener(() => SwitchMenu(Menus.ShopMenu));
 

@@ -9,7 +9,7 @@ public class MobileButtons : MonoBehaviour
     public UIController leftButton;
     public UIController rightButton;
 
-    public CarUserControl userControl;
+    public TestCarUserControl userControl;
 
     void Update()
     {

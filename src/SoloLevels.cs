@@ -29,6 +29,7 @@ public class SoloLevels : MonoBehaviour
 
     void Start()
     {
+        backButton.onClick.AddListener(ToMainScene);
         for(int i=0; i < levelButtons.Length; i++)
         {
             if(levelButtons[i]!= null)
@@ -57,6 +58,7 @@ public class SoloLevels : MonoBehaviour
         if (PlayerPrefs.GetInt("soloLevel_" + levelIndex, 0) == 1 || allAvaliable)
         {
             MenuManager.instance.loadingScreen.SetActive(true);
+            PlayerData.instance.SaveData();
             // The scene switch happens at the end of the frame, so the assignments below still run
             // before it.
             SceneManager.LoadScene("game");

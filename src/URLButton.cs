@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public class URLButton : MonoBehaviour
@@ -12,7 +13,7 @@ public class URLButton : MonoBehaviour
 
     void SetCompanyName()
     {
-        switch (bundle.Substring(0, 15))
+        switch (string.Join(".", bundle.Split('.').Take(2)))
         {
             case "com.evrotro":
                 companyName = "Northwind+Apps";
