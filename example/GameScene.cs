@@ -66,7 +66,7 @@ static class GameScene
         var solo = gm.soloManager = Obj("SoloManager", null, false).AddComponent<SoloManager>();
         solo.timerGo = timer;
         solo.hpSlider = hpSliders[0];
-        solo.bulletPoints = new[] { (-60, -60), (60, -60), (60, 60), (-60, 60) }
+        solo.bulletPoints = new[] { (-80, -80), (50, -60), (70, 70), (-60, 60) }
             .Select((p, i) => { var point = Obj("BulletPoint" + (i + 1)); point.At(p.Item1, 20, p.Item2); return point.transform; }).ToArray();
         solo.bullet = BuildBullet(gm);
         solo.citizens = new[] { BuildCitizen("Citizen", materials), BuildCitizen("Walker", materials) };
@@ -176,7 +176,8 @@ static class GameScene
         var ring = Obj("SpawnRing", g).AddComponent<CircleSpawn>();
         ring.numberOfObjects = 8;
         ring.radius = 10;
-        Commands.RunMenuItem(ring.gameObject, "Spawn");
+        ring.Spawn();
+        ring.gameObject.AddComponent<ObjectLimiter>().limitedScript = ring;
         mission.spawnPoint = Enumerable.Range(0, ring.transform.childCount).Select(ring.transform.GetChild).ToArray();
         mission.checkPoints = Points(g, "CheckPoint", "checkPoint", 3, 100 * n);
         mission.progressPoints = Points(g, "Progress", "progressPoint", 4, 100 * n + 50);

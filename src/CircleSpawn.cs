@@ -1,15 +1,39 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class CircleSpawn : MonoBehaviour
+public class CircleSpawn : MonoBehaviour, ILimitedObject
 {
     List<GameObject> objects = new List<GameObject>();
 
     public int numberOfObjects = 20;
     public float radius = 5f;
 
-    [ContextMenu("Spawn")]
-    void Spawn()
+    const int maxNumberOfObjects = 20;
+
+    public List<GameObject> listObj { get => objects; set => objects = value; }
+
+    public void Set()
+    {
+        numberOfObjects = maxNumberOfObjects;
+    }
+
+    public void Set(int _count)
+    {
+        numberOfObjects = _count;
+    }
+
+    public void ClearSet()
+    {
+        numberOfObjects = 0;
+    }
+
+    public void Spawn(int _count)
+    {
+        Set(_count);
+        Spawn();
+    }
+
+    public void ClearSpawn()
     {
         foreach (GameObject go in objects)
         {
@@ -17,6 +41,12 @@ public class CircleSpawn : MonoBehaviour
         }
 
         objects.Clear();
+    }
+
+    [ContextMenu("Spawn")]
+    public void Spawn()
+    {
+        ClearSpawn();
 
         GameObject sp = new GameObject();
 

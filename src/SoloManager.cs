@@ -183,7 +183,7 @@ public class SoloManager : MonoBehaviour
 
 
             _minutes = Mathf.Floor(timerOnLap / 60);
-            _seconds = timerOnLap % 60;
+            _seconds = Mathf.Floor(timerOnLap % 60);
 
             timer2 += Time.deltaTime;
             timerLabel.text = string.Format("{0:00}:{1:00}", _minutes, _seconds);

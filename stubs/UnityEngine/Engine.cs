@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -14,14 +15,14 @@ namespace StandIn
 {
     public static class Engine
     {
-        public const float FrameStep = 0.02f;
+        public const float FrameStep = 0.05f;
 
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Action> frameHooks = new List<Action>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Object> doomed = new List<Object>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), Action<Behaviour, object[]>> methods = new Dictionary<(Type, string, int), Action<Behaviour, object[]>>();
         internal static bool building;
         internal static double scaledTime;
         internal static string activeScene = "", pendingScene;
@@ -57,7 +58,8 @@ namespace StandIn
             frame++;
             Time.deltaTime = FrameStep * Time.timeScale;
             scaledTime += Time.deltaTime;
-            var live = Behaviours(All()).ToList();
+            var live = new List<Behaviour>();
+            foreach (var root in roots.ToList()) Collect(root, live);
             foreach (var b in live.Where(Runs).Where(b => !b.started))
             {
                 b.started = true;
@@ -100,6 +102,13 @@ namespace StandIn
             foreach (var b in g.components.OfType<Behaviour>().ToList()) Send(b, method, arg);
         }
 
+        static void Collect(GameObject g, List<Behaviour> live)
+        {
+            if (!g.self || g.template) return;
+            foreach (var c in g.components) if (c is Behaviour b) live.Add(b);
+            foreach (var child in g.transform.children) Collect(child.gameObject, live);
+        }
+
         static IEnumerable<Behaviour> Behaviours(IEnumerable<GameObject> objects) =>
             objects.SelectMany(g => g.components).OfType<Behaviour>();
 
@@ -119,22 +128,32 @@ namespace StandIn
         internal static void Send(Behaviour b, string name, params object[] args)
         {
             var key = (b.GetType(), name, args.Length);
-            if (!methods.TryGetValue(key, out var method))
-            {
-                for (var t = b.GetType(); t != null && method == null; t = t.BaseType)
-                    method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
-                methods[key] = method;
-            }
-            if (method == null || b.destroyed) return;
+            if (!methods.TryGetValue(key, out var call)) methods[key] = call = Compile(b.GetType(), name, args.Length);
+            if (call == null || b.destroyed) return;
             try
             {
-                method.Invoke(b, args);
+                call(b, args);
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
-                Console.WriteLine("Exception in " + b.GetType().Name + "." + name + ": " + e.InnerException);
+                Console.WriteLine("Exception in " + b.GetType().Name + "." + name + ": " + e);
             }
+        }
+
+        /// <summary>A fast call of the instance method name, public or not, as Unity binds its messages.</summary>
+        static Action<Behaviour, object[]> Compile(Type type, string name, int argCount)
+        {
+            MethodInfo method = null;
+            for (var t = type; t != null && method == null; t = t.BaseType)
+                method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == argCount);
+            if (method == null) return null;
+            var target = Expression.Parameter(typeof(Behaviour));
+            var args = Expression.Parameter(typeof(object[]));
+            var parameters = method.GetParameters().Select((p, i) =>
+                Expression.Convert(Expression.ArrayIndex(args, Expression.Constant(i)), p.ParameterType));
+            var body = Expression.Call(Expression.Convert(target, method.DeclaringType), method, parameters);
+            return Expression.Lambda<Action<Behaviour, object[]>>(body, target, args).Compile();
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
