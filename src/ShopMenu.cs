@@ -72,8 +72,8 @@ public class ShopMenu : MonoBehaviour
                 shop.power.text = (PlayerData.instance.carSettings[indCar].power + PlayerData.instance.carSettings[indCar].carUpgrade[1].up * PlayerData.instance.carSettings[indCar].power * 0.05f).ToString();
                 shop.control.text = (PlayerData.instance.carSettings[indCar].control + PlayerData.instance.carSettings[indCar].carUpgrade[2].up * PlayerData.instance.carSettings[indCar].control * 0.05f).ToString();
                 shop.carImage.overrideSprite = MenuManager.instance.carImages[indCar];
-                buyButton.gameObject.SetActive(!PlayerData.instance.carSettings[shopSlider.curIndex].unlock);
-                upgradeButton.gameObject.SetActive(PlayerData.instance.carSettings[shopSlider.curIndex].unlock);
+                buyButton.gameObject.SetActive(!PlayerData.instance.carSettings[GetComponent<ShopSlider>().curIndex].unlock);
+                upgradeButton.gameObject.SetActive(PlayerData.instance.carSettings[GetComponent<ShopSlider>().curIndex].unlock);
             }
 
 

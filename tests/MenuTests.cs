@@ -86,7 +86,7 @@ public class MenuTests : Play
     public void M5_UpgradesCostMoreEachLevelAndAreSavedAtOnce()
     {
         Cars[0].carUpgrade[2].up = 9;
-        Do("press PlayButton", "press ShopButton", "press ShopUpgradeButton");
+        Do("press PlayButton", "press UpgradeButton");
         Assert.Equal("50", Label("DurabilityCost"));
         Do("press DurabilityUpgrade");
         Assert.Equal(450, PlayerData.Gold);

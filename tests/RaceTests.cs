@@ -42,6 +42,7 @@ public class RaceTests : Play
         Assert.Equal(16, Count("Citizen(Clone)") + Count("Walker(Clone)"));
         Do("wait 5", "enter PlayerCar Finish", "exit PlayerCar Finish", "enter " + Citizen + " PlayerCar");
         Assert.Equal("Lap: 0/5", Label("LapLabel"));
+        Assert.Equal("04:59", Label("TimerLabel"));
         Lap();
         Assert.Equal("Lap: 1/5", Label("LapLabel"));
         for (int i = 0; i < 4; i++) Lap();
