@@ -115,7 +115,7 @@ static class GameScene
     {
         g.AddComponent<Rigidbody>();
         g.AddComponent<Collider>();
-        Obj("CarBody", g, true, "CarBody").AddComponent<Collider>().isTrigger = true;
+        Obj("CarBody", g, true, "CarBody").AddComponent<Collider>();
         car.smoke = Obj("Smoke", g, false);
         car.fire = Obj("Fire", g, false);
         car.exp = Obj("Blast", g, false);
@@ -183,7 +183,7 @@ static class GameScene
         mission.progressPoints = Points(g, "Progress", "progressPoint", 4, 100 * n + 50);
         mission.sitizenSpawnPoints = Points(g, "CitizenPoint", null, 2, 100 * n + 20);
         var finish = Obj("Finish", g, true, "Finish");
-        finish.AddComponent<Collider>().isTrigger = true;
+        finish.AddComponent<Collider>();
         return mission;
     }
 
@@ -192,7 +192,7 @@ static class GameScene
         {
             var point = Obj(name + i, mission, true, tag);
             point.At(30 * i, 0, z);
-            if (tag != null) point.AddComponent<Collider>().isTrigger = true;
+            if (tag != null) point.AddComponent<Collider>();
             return point.transform;
         }).ToArray();
 
@@ -211,7 +211,7 @@ static class GameScene
     {
         var g = StandIn.Engine.MakeTemplate(new GameObject(name));
         g.AddComponent<NavMeshAgent>();
-        g.AddComponent<Collider>().isTrigger = true;
+        g.AddComponent<Collider>();
         g.AddComponent<Citizen>();
         Obj(name + "Skin", g).AddComponent<SkinnedMeshRenderer>();
         var look = g.AddComponent<RandomMaterial>();

@@ -59,12 +59,6 @@ static class Kit
         return slider;
     }
 
-    public static T Template<T>(string name) where T : Component
-    {
-        var g = StandIn.Engine.MakeTemplate(new GameObject(name));
-        return g.AddComponent<T>();
-    }
-
     public static T[] Assets<T>(string name, int count) where T : Object, new()
     {
         var assets = new T[count];

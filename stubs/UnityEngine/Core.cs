@@ -64,7 +64,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
         public bool activeSelf => self;
 
         public bool activeInHierarchy =>
@@ -235,6 +234,5 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; }
-        public static float time => (float)Engine.scaledTime;
     }
 }

@@ -95,10 +95,7 @@ namespace UnityEngine
         public Vector3 velocity;
     }
 
-    public class Collider : Component
-    {
-        public bool isTrigger;
-    }
+    public class Collider : Component { }
 
     public class WheelCollider : Collider { }
 

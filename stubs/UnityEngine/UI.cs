@@ -51,7 +51,6 @@ namespace UnityEngine.UI
 
     public class Image : MonoBehaviour
     {
-        public Sprite sprite;
         public Sprite overrideSprite;
     }
 
