@@ -28,11 +28,7 @@ static class Kit
         g.SetActive(active);
     }
 
-    public static Vector3 At(this GameObject g, float x, float y, float z)
-    {
-        g.transform.localPosition = new Vector3(x, y, z);
-        return g.transform.position;
-    }
+    public static void At(this GameObject g, float x, float y, float z) => g.transform.localPosition = new Vector3(x, y, z);
 
     public static Text Label(string name, GameObject parent, string text = "", bool active = true)
     {

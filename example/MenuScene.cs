@@ -68,14 +68,7 @@ static class MenuScene
         solo.bestTimeLabel = Label("BestTime", jam);
         solo.popup = Ui("SoloPopup", jam, false).AddComponent<PopupPanel>();
         menu.competitionsButton2 = Btn("CompetitionsButton2", jam);
-        solo.levelButtons = new Button[Levels];
-        for (int i = 0; i < Levels; i++)
-        {
-            var button = solo.levelButtons[i] = Btn("SoloLevel" + (i + 1), jam);
-            button.gameObject.AddComponent<SoloLevelButton>();
-            Label("SoloLabel" + (i + 1), button.gameObject);
-            Img("SoloLock" + (i + 1), button.gameObject);
-        }
+        solo.levelButtons = LevelButtons<SoloLevelButton>("Solo", jam);
 
         var competitionsMenu = menu.competitionsMenu = Ui("CompetitionsMenu", canvas, false);
         var competitions = competitionsMenu.AddComponent<CompetitionsLevels>();
@@ -83,17 +76,26 @@ static class MenuScene
         competitions.backButton = Btn("CompetitionsBack", competitionsMenu);
         competitions.popup = Ui("CompetitionsPopup", competitionsMenu, false).AddComponent<PopupPanel>();
         menu.jamButton2 = Btn("JamButton2", competitionsMenu);
-        competitions.levelButtons = new Button[Levels];
-        for (int i = 0; i < Levels; i++)
-        {
-            var button = competitions.levelButtons[i] = Btn("CompetitionLevel" + (i + 1), competitionsMenu);
-            var levelButton = button.gameObject.AddComponent<CompetitionsLevelButton>();
-            Label("CompetitionLabel" + (i + 1), button.gameObject);
-            levelButton.imageLock = Img("CompetitionLock" + (i + 1), button.gameObject);
-        }
+        competitions.levelButtons = LevelButtons<CompetitionsLevelButton>("Competition", competitionsMenu);
+        foreach (var button in competitions.levelButtons)
+            button.GetComponent<CompetitionsLevelButton>().imageLock = button.transform.GetChild(1).GetComponent<Image>();
 
         menu.goldText = new[] { mainGold, shopGold, upgradeGold, solo.gold, competitions.gold };
         menu.loadingScreen = Ui("LoadingScreen", canvas, false);
+    }
+
+    /// <summary>The level buttons of a panel: child 0 the label, child 1 the lock.</summary>
+    static Button[] LevelButtons<T>(string kind, GameObject panel) where T : Component
+    {
+        var buttons = new Button[Levels];
+        for (int i = 0; i < Levels; i++)
+        {
+            var button = buttons[i] = Btn(kind + "Level" + (i + 1), panel);
+            button.gameObject.AddComponent<T>();
+            Label(kind + "Label" + (i + 1), button.gameObject);
+            Img(kind + "Lock" + (i + 1), button.gameObject);
+        }
+        return buttons;
     }
 
     static GameObject BuildShop(GameObject canvas, out Text gold)

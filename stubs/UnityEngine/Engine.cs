@@ -58,8 +58,7 @@ namespace StandIn
             frame++;
             Time.deltaTime = FrameStep * Time.timeScale;
             scaledTime += Time.deltaTime;
-            var live = new List<Behaviour>();
-            foreach (var root in roots.ToList()) Collect(root, live);
+            var live = Live();
             foreach (var b in live.Where(Runs).Where(b => !b.started))
             {
                 b.started = true;
@@ -80,7 +79,7 @@ namespace StandIn
         /// <summary>Sends OnApplicationQuit to every active behaviour, as the player does on exit.</summary>
         public static void Quit()
         {
-            foreach (var b in Behaviours(All().Where(g => g.activeInHierarchy)).ToList()) Send(b, "OnApplicationQuit");
+            foreach (var b in Live()) Send(b, "OnApplicationQuit");
         }
 
         /// <summary>Marks a built object as a prefab asset: outside the scene, never awake, found by no lookup.</summary>
@@ -100,6 +99,14 @@ namespace StandIn
         public static void SendMessage(GameObject g, string method, object arg)
         {
             foreach (var b in g.components.OfType<Behaviour>().ToList()) Send(b, method, arg);
+        }
+
+        /// <summary>The behaviours on objects active in the hierarchy, in hierarchy order.</summary>
+        static List<Behaviour> Live()
+        {
+            var live = new List<Behaviour>();
+            foreach (var root in roots.ToList()) Collect(root, live);
+            return live;
         }
 
         static void Collect(GameObject g, List<Behaviour> live)
