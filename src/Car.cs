@@ -147,7 +147,7 @@ public class Car : MonoBehaviour {
             smoke.SetActive(true);
         }
 
-        if (hp / hpBar.maxValue <= 0.3) {
+        if (hp / hpBar.maxValue <= 0.3f) {
             fire.SetActive(true);
         }
 

@@ -8,13 +8,15 @@ public class CircleSpawn : MonoBehaviour, ILimitedObject
     public int numberOfObjects = 20;
     public float radius = 5f;
 
-    const int maxNumberOfObjects = 20;
-
-    public List<GameObject> listObj { get => objects; set => objects = value; }
+    public List<GameObject> listObj
+    {
+        get{return objects;}
+        set{objects = value;}
+    }
 
     public void Set()
     {
-        numberOfObjects = maxNumberOfObjects;
+        numberOfObjects = 20;
     }
 
     public void Set(int _count)

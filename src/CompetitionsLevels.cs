@@ -31,7 +31,7 @@ public class CompetitionsLevels: MonoBehaviour
 
     void Start()
     {
-        backButton.onClick.AddListener(ToMainScene);
+        backButton.onClick.AddListener(() => ToMainScene());
         for (int i = 0; i < levelButtons.Length; i++)
         {
             // This variable must be declared within the scope of the loop so we can do this

@@ -29,7 +29,7 @@ public class SoloLevels : MonoBehaviour
 
     void Start()
     {
-        backButton.onClick.AddListener(ToMainScene);
+        backButton.onClick.AddListener(() => ToMainScene());
         for(int i=0; i < levelButtons.Length; i++)
         {
             if(levelButtons[i]!= null)

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 
 public class URLButton : MonoBehaviour
@@ -13,7 +12,7 @@ public class URLButton : MonoBehaviour
 
     void SetCompanyName()
     {
-        switch (string.Join(".", bundle.Split('.').Take(2)))
+        switch (bundle.Substring(0, bundle.IndexOf('.', 4)))
         {
             case "com.evrotro":
                 companyName = "Northwind+Apps";

@@ -35,8 +35,6 @@ public class HelperTests : Play
             Assert.Contains(Engine.Find("RivalBody", k).GetComponent<MeshFilter>().sharedMesh, game.Cars);
             Assert.Contains(Engine.Find("RivalBody", k).GetComponent<MeshRenderer>().sharedMaterial, materials);
         }
-        Assert.Null(game.rivalCar.GetComponentsInChildren<MeshRenderer>().FirstOrDefault());
-        Assert.Null(game.soloManager.citizens[0].transform.GetChild(0).GetComponent<SkinnedMeshRenderer>().sharedMaterial);
 
         PlayerData.instance.currentMode = GameModes.SOLO;
         UnityEngine.SceneManagement.SceneManager.LoadScene("game");

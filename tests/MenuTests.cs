@@ -155,7 +155,7 @@ public class MenuTests : Play
 
         Do("press Mission3");
         Assert.Equal(3, PlayerData.missionLevel);
-        Assert.NotNull(GameManager.instance);
+        Assert.Equal("game", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         PlayerData.missionLevel = 0;
         Commands.Start(saveFolder);
         Assert.Equal(3, PlayerData.missionLevel);

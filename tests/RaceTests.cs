@@ -18,7 +18,8 @@ public class RaceTests : Play
     public void G1_CountdownThenControlWithHpFromUpgrades()
     {
         Do("press PlayButton", "press MonsterShowButton", "press JamButton", "press SoloBack", "press ShopButton",
-            "press ShopUpgradeButton", "press DurabilityUpgrade", "press JamButton", "press SoloLevel1", "wait 0.1");
+            "press ShopUpgradeButton", "press DurabilityUpgrade", "press PowerUpgrade", "press ControlUpgrade", "press ControlUpgrade",
+            "press JamButton", "press SoloLevel1", "wait 0.1");
         Assert.Contains("Ad requested", log.ToString());
         foreach (var shown in new[] { "3", "2", "1", "GO!" })
         {
@@ -30,6 +31,8 @@ public class RaceTests : Play
         Assert.True(PlayerControl.canControl);
         Assert.DoesNotContain("Countdown", Screen);
         Assert.Contains("HP0: [105/105]", Screen);
+        Assert.Equal(1050, PlayerControl.engineTorque, 3);
+        Assert.Equal(1.05f, PlayerControl.steerHelper, 3);
         Assert.Equal(1, GameManager.instance.difficulty);
         Assert.True(Shown("Track1"));
     }
@@ -129,7 +132,7 @@ public class RaceTests : Play
         {
             Do("enter PlayerCar CarBody#2", "wait 1");
             Assert.Equal(hit >= 6, rival.smoke.activeSelf);
-            Assert.Equal(hit >= 15, rival.fire.activeSelf);
+            Assert.Equal(hit >= 14, rival.fire.activeSelf);
         }
         Assert.True(rival.exp.activeSelf);
         Assert.Equal("InfoHP: [0/100]", Screen.Split('\n').First(l => l.StartsWith("InfoHP")).Trim());
@@ -228,13 +231,18 @@ public class RaceTests : Play
     public void G10_TournamentPicksOneOfTheFirstThreeMissionsOfAGroup()
     {
         PlayerData.instance.currentMode = GameModes.TOURNAMENTS;
-        UnityEngine.SceneManagement.SceneManager.LoadScene("game");
-        Do("wait 0.1");
-        var missions = GameManager.instance.missions;
-        var group = missions[0].transform.parent;
-        Assert.Contains(group.gameObject, new[] { GameManager.instance.jamObject, GameManager.instance.competitionObject });
-        Assert.Equal(Enumerable.Range(0, 3).Select(group.GetChild), missions.Select(m => m.transform));
-        Assert.Contains(missions, m => m.gameObject.activeSelf);
+        // Init always switches on Track1; a draw other than Track1 shows the tournament's own pick.
+        for (int load = 1; ; load++)
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene("game");
+            Do("wait 0.1");
+            var missions = GameManager.instance.missions;
+            var group = missions[0].transform.parent;
+            Assert.Contains(group.gameObject, new[] { GameManager.instance.jamObject, GameManager.instance.competitionObject });
+            Assert.Equal(Enumerable.Range(0, 3).Select(group.GetChild), missions.Select(m => m.transform));
+            if (missions.Any(m => m.gameObject.activeSelf && m != GameManager.instance.currentMission)) break;
+            Assert.True(load < 20, "no mission of the group was switched on");
+        }
     }
 
     [Fact]

@@ -29,7 +29,6 @@ namespace UnityEngine
         public static void DestroyImmediate(Object o) => Engine.DestroyNow(o);
         public static void DontDestroyOnLoad(Object o) => Engine.Root(o).keep = true;
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Engine.Clone(original, position, rotation, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
@@ -104,13 +103,6 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>() =>
             Tree().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
-
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parentT)
-                foreach (var c in t.gameObject.components.OfType<T>()) return c;
-            return default;
-        }
     }
 
     public class Component : Object
@@ -120,12 +112,17 @@ namespace UnityEngine
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
-        public string tag { get => owner.tag; set => owner.tag = value; }
         public bool CompareTag(string t) => owner.CompareTag(t);
         public T GetComponent<T>() => owner.GetComponent<T>();
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
-        public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
+
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parentT)
+                foreach (var c in t.gameObject.components.OfType<T>()) return c;
+            return default;
+        }
     }
 
     public class Behaviour : Component
@@ -211,17 +208,13 @@ namespace UnityEngine
         public Vector2 anchoredPosition;
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;

@@ -101,10 +101,9 @@ namespace UnityEngine
 
     public class Collision
     {
+        readonly Collider collider;
         public Collision(Collider collider) => this.collider = collider;
-        public Collider collider { get; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public class Mesh : Object { }
@@ -131,7 +130,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 }

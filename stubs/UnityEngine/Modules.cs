@@ -35,13 +35,7 @@ namespace UnityEngine.AI
 
     public class NavMeshAgent : Behaviour
     {
-        public Vector3 destination { get; private set; }
-
-        public bool SetDestination(Vector3 target)
-        {
-            destination = target;
-            return true;
-        }
+        public bool SetDestination(Vector3 target) => true;
     }
 }
 

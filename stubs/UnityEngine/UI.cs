@@ -27,16 +27,14 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler { }
-
     public class PointerEventData { }
 
-    public interface IPointerDownHandler : IEventSystemHandler
+    public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData eventData);
     }
 
-    public interface IPointerUpHandler : IEventSystemHandler
+    public interface IPointerUpHandler
     {
         void OnPointerUp(PointerEventData eventData);
     }
@@ -66,7 +64,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] float m_Value;
         [SerializeField] float m_MaxValue = 1;
-        public float minValue;
 
         public float maxValue
         {
@@ -78,6 +75,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, minValue, maxValue); }
+        public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, 0, maxValue); }
     }
 }
