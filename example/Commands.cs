@@ -17,7 +17,7 @@ public static class Commands
         Engine.RegisterScene("menu", MenuScene.Build);
         Engine.RegisterScene("game", GameScene.Build);
         Engine.Reset(dataPath);
-        Application.bundleIdentifier = "com.zalteza.monstercars";
+        Application.bundleIdentifier = "com.zalteza.game";
         Engine.Load("menu");
         Engine.Frame();
     }

@@ -178,6 +178,6 @@ public class MenuTests : Play
     {
         Do("press FreeGamesButton", "press RateUsButton");
         Assert.Contains("OpenURL: market://search?q=pub:Bluepeak+Labs", log.ToString());
-        Assert.Contains("OpenURL: market://details?id=com.zalteza.monstercars", log.ToString());
+        Assert.Contains("OpenURL: market://details?id=com.zalteza.game", log.ToString());
     }
 }
