@@ -47,9 +47,10 @@ static class GameScene
             hpSliders[i] = Bar("HP" + i, row, 100);
             Img("Avatar" + i, row);
         }
-        var leftArrow = Img("SteerArrow", hud);
+        var leftArrow = Img("SteerLeftArrow", hud);
+        var rightArrow = Img("SteerRightArrow", hud);
 
-        var car = BuildPlayerCar(gm, leftArrow, materials);
+        var car = BuildPlayerCar(gm, leftArrow, rightArrow, materials);
         var controls = Ui("MobileButtons", hud).AddComponent<MobileButtons>();
         controls.gasButton = Ui("Gas", hud).AddComponent<UIController>();
         controls.brakeButton = Ui("Brake", hud).AddComponent<UIController>();
@@ -121,7 +122,7 @@ static class GameScene
         car.exp = Obj("Blast", g, false);
     }
 
-    static GameObject BuildPlayerCar(GameManager gm, Image leftArrow, Material[] materials)
+    static GameObject BuildPlayerCar(GameManager gm, Image leftArrow, Image rightArrow, Material[] materials)
     {
         var g = gm.playerCar = Obj("PlayerCar", null, true, "Player");
         var car = g.AddComponent<Car>();
@@ -129,6 +130,7 @@ static class GameScene
         var rcc = g.AddComponent<RCCCarControllerV2>();
         rcc.steerHelper = 1;
         rcc.leftArrowUI = leftArrow;
+        rcc.rightArrowUI = rightArrow;
         g.AddComponent<CarController>();
         g.AddComponent<TestCarUserControl>();
         var look = g.AddComponent<RandomMesh>();

@@ -56,7 +56,7 @@ public class CircleSpawn : MonoBehaviour, ILimitedObject
         {
             float angle = i * Mathf.PI * 2f / numberOfObjects;
             Vector3 pos = new Vector3(Mathf.Cos(angle), 0, Mathf.Sin(angle)) * radius;
-            GameObject point = Instantiate(sp, pos, Quaternion.identity);
+            GameObject point = Instantiate(sp, transform.position + pos, Quaternion.identity);
             objects.Add(point);
             point.name = "point" + i;
             Transform pointTransform = point.transform;

@@ -11,6 +11,7 @@ public class Citizen : MonoBehaviour
     float timer;
     float wanderTimer = 1.5f;
     float wanderRadius = 15f;
+    bool dead;
 
     void OnEnable()
     {
@@ -47,8 +48,10 @@ public class Citizen : MonoBehaviour
 
     private void OnTriggerEnter(Collider col)
     {
+        if (dead) return;
         if (col.gameObject.CompareTag("Player") ||col.gameObject.CompareTag("CarBody"))
         {
+            dead = true;
             GameManager.instance.soloManager.destroyEnemies++;
             GameManager.instance.CreateCubes(transform.position, 15);
             Instantiate(GameManager.instance.humanDeathSound, transform.position, Quaternion.identity);

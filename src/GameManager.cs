@@ -403,7 +403,7 @@ public class GameManager : MonoBehaviour
             rccController.steeringWheelControl = true;
             rccController.useAccelerometerForSteer = false;
             rccController.leftArrowUI.gameObject.SetActive(false);
-            rccController.leftArrowUI.gameObject.SetActive(false);
+            rccController.rightArrowUI.gameObject.SetActive(false);
             return;
         }
         if (PlayerData.instance.steeringType == 2)
@@ -411,7 +411,7 @@ public class GameManager : MonoBehaviour
             rccController.steeringWheelControl = false;
             rccController.useAccelerometerForSteer = true; 
             rccController.leftArrowUI.gameObject.SetActive(false);
-            rccController.leftArrowUI.gameObject.SetActive(false);
+            rccController.rightArrowUI.gameObject.SetActive(false);
             return;
         }
 

@@ -83,17 +83,19 @@ public class ShopSlider : MonoBehaviour {
     }
 
     /// <summary>
-    /// Hides only the arrow at the reached end. The middle branch shows both again.
+    /// Hides the arrow at the reached end and shows the other one.
     /// </summary>
     void ButtonController()
     {        
         if (curIndex == 0)
         {
             leftButton.gameObject.SetActive(false);
+            rightButton.gameObject.SetActive(true);
         }
         else if (curIndex == blocksArr.Length-3)
         {
             rightButton.gameObject.SetActive(false);
+            leftButton.gameObject.SetActive(true);
         }
         else
         {

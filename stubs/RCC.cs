@@ -10,6 +10,7 @@ public class RCCCarControllerV2 : MonoBehaviour
     public bool steeringWheelControl;
     public bool useAccelerometerForSteer;
     public Image leftArrowUI;
+    public Image rightArrowUI;
 }
 
 public class RCCCarCamera : MonoBehaviour { }

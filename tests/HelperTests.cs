@@ -66,9 +66,10 @@ public class HelperTests : Play
         StartRace("Solo", 1);
         var ring = Get<CircleSpawn>("SpawnRing");
         ring.numberOfObjects = 4;
+        ring.transform.position = new Vector3(100, 0, 0);
         Do("context SpawnRing Spawn");
         Assert.Equal(new[] { "point0", "point1", "point2", "point3" }, Enumerable.Range(0, ring.transform.childCount).Select(i => ring.transform.GetChild(i).name));
-        Assert.Equal(0, ring.transform.GetChild(1).position.x, 3);
+        Assert.Equal(100, ring.transform.GetChild(1).position.x, 3);
         Assert.Equal(10, ring.transform.GetChild(1).position.z, 3);
     }
 

@@ -61,6 +61,12 @@ public class MenuTests : Play
         Assert.Equal(-600, Get<RectTransform>("Container").anchoredPosition.x, 3);
         Assert.Equal(1.15f, Get<RectTransform>("Block3").localScale.x, 3);
         Assert.Equal(1f, Get<RectTransform>("Block2").localScale.x, 3);
+
+        Do("press LeftArrow", "wait 0.7", "press LeftArrow", "wait 0.7");
+        var slider = Get<ShopSlider>("ShopMenu");
+        slider.blocksArr = slider.blocksArr[..4];
+        Do("press RightArrow");
+        Assert.True(Shown("LeftArrow") && !Shown("RightArrow"));
     }
 
     [Fact]

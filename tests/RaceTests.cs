@@ -206,7 +206,7 @@ public class RaceTests : Play
         StartRace("Solo", 1);
         Do("press PauseButton", "press Steering1");
         Assert.True(PlayerControl.steeringWheelControl && !PlayerControl.useAccelerometerForSteer);
-        Assert.False(PlayerControl.leftArrowUI.gameObject.activeSelf);
+        Assert.False(PlayerControl.leftArrowUI.gameObject.activeSelf || PlayerControl.rightArrowUI.gameObject.activeSelf);
         Do("press Steering3");
         Assert.False(PlayerControl.steeringWheelControl || PlayerControl.useAccelerometerForSteer);
         Assert.Equal(3, PlayerData.instance.steeringType);
