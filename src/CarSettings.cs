@@ -14,11 +14,11 @@ public class CarSettings {
     public float control;
     public CarUpgrade[] carUpgrade;
 
-    public CarSettings(string name, int priсe, float power, float brake, float tires) {
+    public CarSettings(string name, int priсe, float durability, float power, float control) {
         this.name = name;
         this.priсe = priсe;
-        durability = power;
-        this.power = brake;
-        control = tires;
+        this.durability = durability;
+        this.power = power;
+        this.control = control;
     }
 }
