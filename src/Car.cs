@@ -63,8 +63,8 @@ public class Car : MonoBehaviour {
     }
 
     void OnTriggerEnter(Collider coll) {
-        // Mode 0 skips every trigger here, including finish, checkpoints and car hits.
-        if ((int) PlayerData.instance.currentMode == 0) {
+        // Training skips every trigger here, including finish, checkpoints and car hits.
+        if (PlayerData.instance.currentMode == GameModes.TRAINING) {
             return;
         }
 
