@@ -37,11 +37,10 @@ public class Car : MonoBehaviour {
     /// slider starts full at hpBar.maxValue.
     /// </summary>
     public void SetInfo(Slider slider, string name, Sprite sprite) {
-        Slider playerHpBar = info.transform.GetChild(0).GetChild(0).GetComponent<Slider>();
-        var hp = hpBar.maxValue;
-        var  s = info.transform.GetChild(0).GetChild(0).GetComponent<Slider>();
-        s.maxValue = hp;
-        playerHpBar.value = hp;
+        Slider infoHpBar = info.transform.GetChild(0).GetChild(0).GetComponent<Slider>();
+        var maxHp = hpBar.maxValue;
+        infoHpBar.maxValue = maxHp;
+        infoHpBar.value = maxHp;
         info.transform.GetChild(0).GetChild(1).GetComponent<Text>().text = name;
         info.transform.GetChild(0).GetChild(2).GetComponent<Image>().overrideSprite = sprite;
     }
