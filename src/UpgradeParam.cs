@@ -32,10 +32,7 @@ public class UpgradeParam : MonoBehaviour
     {
         paramProgressText.text = cur.ToString() + "/" + max.ToString();
 
-        float _cur = (float)cur;
-        float _max = (float)max;
-
-        paramProgressSlider.value = (float)cur;
+        paramProgressSlider.value = cur;
     }
 
     public void SetCurCost(int cost)
