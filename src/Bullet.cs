@@ -49,7 +49,7 @@ public class Bullet : MonoBehaviour {
         // Aim at a random point within 50 units of the player car, then set it to the car's
         // height.
         destPoint = GameManager.instance.playerCar.transform.position + UnityEngine.Random.insideUnitSphere * 50f;
-        destPoint = new Vector3(destPoint.x * 1f, GameManager.instance.playerCar.transform.position.y, destPoint.z * 1f);
+        destPoint = new Vector3(destPoint.x, GameManager.instance.playerCar.transform.position.y, destPoint.z);
     }
 
 
