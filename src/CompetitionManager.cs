@@ -95,19 +95,19 @@ public class CompetitionManager : MonoBehaviour
         GameManager.instance.playerCar.transform.position = GameManager.instance.currentMission.spawnPoint[0].position;
         GameManager.instance.playerCar.transform.rotation = GameManager.instance.currentMission.spawnPoint[0].rotation;
 
-        var component = GameManager.instance.playerCar.GetComponent<Car>();
+        var car = GameManager.instance.playerCar.GetComponent<Car>();
 
-        component.hpBar = hpSliders[0];
-        component._info = component.hpBar.transform.parent.GetComponent<PlayerInfo>();
-        info.Add(component._info);
+        car.hpBar = hpSliders[0];
+        car._info = car.hpBar.transform.parent.GetComponent<PlayerInfo>();
+        info.Add(car._info);
 
-        component.hpBar.transform.parent.gameObject.SetActive(true);
-        component.hpBar.maxValue = GameManager.instance.playerCar.GetComponent<Car>().hp;
-        component.hpBar.value = GameManager.instance.playerCar.GetComponent<Car>().hp;
+        car.hpBar.transform.parent.gameObject.SetActive(true);
+        car.hpBar.maxValue = GameManager.instance.playerCar.GetComponent<Car>().hp;
+        car.hpBar.value = GameManager.instance.playerCar.GetComponent<Car>().hp;
 
         foreach (var point in GameManager.instance.currentMission.progressPoints)
         {
-            component.progressPoints.Add(point);
+            car.progressPoints.Add(point);
         }
 
         Debug.Log("Rivals amount    " + rivalsAmount);
@@ -120,18 +120,18 @@ public class CompetitionManager : MonoBehaviour
             var obj = Instantiate(GameManager.instance.rivalCar, GameManager.instance.currentMission.spawnPoint[i].position, GameManager.instance.currentMission.spawnPoint[i].rotation);
             obj.SetActive(true);
 
-            component = obj.GetComponent<Car>();
+            car = obj.GetComponent<Car>();
 
-            component.hpBar = hpSliders[i + 1];
-            component._info = component.hpBar.transform.parent.GetComponent<PlayerInfo>();
-            info.Add(component._info);
+            car.hpBar = hpSliders[i + 1];
+            car._info = car.hpBar.transform.parent.GetComponent<PlayerInfo>();
+            info.Add(car._info);
 
-            component.hpBar.transform.parent.gameObject.SetActive(true);
-            component.hpBar.maxValue = obj.GetComponent<Car>().hp;
-            component.hpBar.value = obj.GetComponent<Car>().hp;
-            component.hpBar.transform.parent.GetChild(0).GetComponent<Text>().text = GameManager.instance.competitionManager.EnemyNames[i - 1];
-            component.hpBar.transform.parent.GetChild(2).GetComponent<Image>().overrideSprite = GameManager.instance.competitionManager.enemyAvatars[i-1];
-            component.SetInfo(component.hpBar, GameManager.instance.competitionManager.EnemyNames[i - 1], GameManager.instance.competitionManager.enemyAvatars[i - 1]);
+            car.hpBar.transform.parent.gameObject.SetActive(true);
+            car.hpBar.maxValue = obj.GetComponent<Car>().hp;
+            car.hpBar.value = obj.GetComponent<Car>().hp;
+            car.hpBar.transform.parent.GetChild(0).GetComponent<Text>().text = GameManager.instance.competitionManager.EnemyNames[i - 1];
+            car.hpBar.transform.parent.GetChild(2).GetComponent<Image>().overrideSprite = GameManager.instance.competitionManager.enemyAvatars[i-1];
+            car.SetInfo(car.hpBar, GameManager.instance.competitionManager.EnemyNames[i - 1], GameManager.instance.competitionManager.enemyAvatars[i - 1]);
 
             rivals.Add(obj.GetComponent<Rival>());
 
@@ -140,7 +140,7 @@ public class CompetitionManager : MonoBehaviour
             foreach (var point in GameManager.instance.currentMission.progressPoints)
             {
                 var elem = Instantiate(point.gameObject, point.position, point.rotation, point.parent);
-                component.progressPoints.Add(elem.transform);
+                car.progressPoints.Add(elem.transform);
             }
         }
     }
