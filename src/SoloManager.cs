@@ -132,16 +132,16 @@ public class SoloManager : MonoBehaviour
 
     private Vector3 ChooseNearesBulletPoint()
     {
-        float _maxDistance = float.MaxValue;
+        float _minDistance = float.MaxValue;
         Vector3 _bulletPoint = Vector3.zero;
 
         for (int i = 0; i < bulletPoints.Length; i++)
         {
             float curDistance = Vector3.SqrMagnitude(bulletPoints[i].transform.position - GameManager.instance.playerCar.transform.position);
 
-            if (curDistance < _maxDistance)
+            if (curDistance < _minDistance)
             {
-                _maxDistance = curDistance;
+                _minDistance = curDistance;
                 _bulletPoint = bulletPoints[i].transform.position;
             }
         }
