@@ -82,14 +82,14 @@ public class GameManager : MonoBehaviour
     {
         
         // Converts the 1-based finishing place to an array index into competitionReward.
-        int placeRev = place - 1;
+        int placeIndex = place - 1;
         
         if (PlayerData.instance.currentMode == GameModes.COMPETITIONS)
         {
             // Reward scales linearly with level: base * (1 + level). Example: 2nd place (index 1)
             // at level 3 gives 120 + 120*3 = 480. place is 1-based, so place 0 or above the array
             // length throws.
-            return competitionReward[placeRev] + competitionReward[placeRev] * (PlayerData.instance.competitionCurrentLevel);
+            return competitionReward[placeIndex] + competitionReward[placeIndex] * (PlayerData.instance.competitionCurrentLevel);
         }
 
         return 0;
